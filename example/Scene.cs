@@ -160,7 +160,7 @@ public static class Scene
 		board.cam = cam;
 		board.iTileW = 160;
 		board.iTileH = 160;
-		board.sample = new AudioClip[] { new AudioClip( "win", 1.0f ), new AudioClip( "move", 0.5f ) };
+		board.sample = new AudioClip[] { new AudioClip( "win", 0.5f ), new AudioClip( "move", 0.5f ) };
 		board.pPatternParent = Make( "Patterns", inGame.pBoard, 0.0f, 0.0f );
 		board.pTilesParent = Make( "Tiles", inGame.pBoard, 0.0f, 0.0f );
 
