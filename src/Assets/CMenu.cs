@@ -67,6 +67,9 @@ public class CMenu : MonoBehaviour {
 	
 	public void ShowMoreGames()
 	{
+		mg.SetActive(true);
+		mg.GetComponent<CMoreGames>().Init();
+		gameObject.SetActive(false);
 	}
 	
 	public void SetAdsFlag(bool flag)
