@@ -123,6 +123,7 @@ public static class Scene
 			GameObject g = levels.pLevelIcons[ i ] = Make( "Icon" + ( i + 1 ), levels.pIcons, -3.6f + 3.6f * ( i % 3 ), 6.6f - 3.0f * ( i / 3 ) );
 			CLevelIcon icon = Sound<CLevelIcon>( g, click );
 			icon.click = click;
+			icon.cam = cam;
 			icon.pSprites = looks;
 			icon.pNumbers = digits;
 			icon.pCollider = Box( g, 2.8f, 2.8f );

@@ -226,7 +226,7 @@ namespace UnityEngine
 			{
 				foreach( string file in Directory.GetFiles( dir, Path.GetFileName( path ) + ".*" ) )
 				{
-					return new TextAsset { name = path, text = File.ReadAllText( file ) };
+					return new TextAsset { text = File.ReadAllText( file ) };
 				}
 			}
 			return null;
