@@ -99,8 +99,11 @@ public static class Program
 		{
 			string[] w = line.Split( ' ', StringSplitOptions.RemoveEmptyEntries );
 			float[] n = new float[ w.Length ];
-			for( int i = 1; i < w.Length; i++ ) n[ i ] = float.Parse( w[ i ], CultureInfo.InvariantCulture );
-			switch( w.Length > 0 ? w[ 0 ] : "" )
+			bool isNumbers = true;
+			for( int i = 1; i < w.Length; i++ ) isNumbers &= float.TryParse( w[ i ], CultureInfo.InvariantCulture, out n[ i ] );
+			string command = w.Length > 0 ? w[ 0 ] : "";
+			if( !isNumbers || w.Length < ( command == "drag" ? 5 : command == "tap" ? 3 : command == "wait" ? 2 : 0 ) ) command = "?";
+			switch( command )
 			{
 				case "tap": Tap( n[ 1 ], n[ 2 ] ); break;
 				case "drag": Drag( n[ 1 ], n[ 2 ], n[ 3 ], n[ 4 ] ); break;

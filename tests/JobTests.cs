@@ -117,6 +117,14 @@ public class JobTests : Game
 		byte[] levels = File.ReadAllBytes( Path.Combine( pData, "fstmstl.dat" ) );
 		Assert.Equal( 2, levels[ 0 ] );
 		Assert.Equal( 7, levels[ 4 ] );
+		Tap( HUD + "menu" );
+		Program.Wait( 2.0f );
+		OpenIcon( 4 );
+		Drag( Tiles()[ 1 ], 80.0f, 0.0f );
+		Drag( Tiles()[ 0 ], -80.0f, 0.0f );
+		Drag( Tiles()[ 0 ], 0.0f, -160.0f );
+		Program.Wait( 2.5f );
+		Assert.Equal( 1, Printed( "hscore = 189" ) );
 	}
 
 	[Fact]

@@ -112,12 +112,12 @@ public class CGame : MonoBehaviour
 	{
 
 		int score = 0;
-		for( int i = 0; i < MAX_LEVELS; i++ )
+		for( int i = 1; i <= MAX_LEVELS; i++ )
 		{
 			int points = 0;
 
 			//if the level is not locked and there are results
-			if( pLevelData[ i + 3 ] > 0 && pLevelData[ i + 1 ] < 100  )
+			if( pLevelData[ i + 3 ] > 0 && pLevelData[ i + 3 ] < 100  )
 			{
 				points = 100 - pLevelData[ i + 3 ];
 				if( points < 0 ) points = 0;

@@ -366,9 +366,9 @@ public class CItem : MonoBehaviour
 		sp.x += dx;
 		
 		float dy = p.y - actualPos.y;
-		int iy = (int)((dy) / TILE_SIZE );
+		int iy = (int)((-dy) / TILE_SIZE );
 		
-		rest = dy - iy * TILE_SIZE;
+		rest = dy + iy * TILE_SIZE;
 		if( rest > 0.5 * TILE_SIZE ) iy --;
 		if( rest < -0.5 * TILE_SIZE ) iy ++;
 		

@@ -100,7 +100,7 @@ public class CLevelMenu : MonoBehaviour {
 		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
 
 		iPage--;
-		int maxPage = maxLevles / 12;
+		int maxPage = (maxLevles - 1) / 12;
 		if(iPage < 0) iPage = maxPage;
 		
 		SetLevelIcons();
@@ -112,7 +112,7 @@ public class CLevelMenu : MonoBehaviour {
 		GameObject go = GameObject.FindGameObjectWithTag("Game");
 		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
 
-		int maxPage = maxLevles / 12;
+		int maxPage = (maxLevles - 1) / 12;
 		if(iPage > maxPage) iPage = 0;
 		
 		SetLevelIcons();

@@ -74,8 +74,12 @@ public class CMenu : MonoBehaviour {
 	
 	public void SetAdsFlag(bool flag)
 	{
-		InitCB();
-		InitADMob();
+		isAds = flag;
+		if(isAds)
+		{
+			InitCB();
+			InitADMob();
+		}
 	}
 	
  	public GameObject[] pMenuItem;

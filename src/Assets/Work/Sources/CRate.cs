@@ -43,6 +43,11 @@ public class CRate : MonoBehaviour
 
         {
 
+            if (Application.platform == RuntimePlatform.Android &&
+                Input.GetKey (KeyCode.Escape)) {
+                Application.Quit ();
+            }
+
             if (Input.GetMouseButtonUp(0))
 
             {
@@ -64,11 +69,6 @@ public class CRate : MonoBehaviour
         Debug.Log ("check");
 
 
-
-        if (Application.platform == RuntimePlatform.Android &&
-            Input.GetKey (KeyCode.Escape)) {
-            Application.Quit ();
-        }
 
         GameObject pGame = GameObject.FindGameObjectWithTag ("Game");
 
