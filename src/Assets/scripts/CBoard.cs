@@ -61,12 +61,12 @@ public class CBoard : MonoBehaviour {
 	
 	private bool isPause 			= true;
 	
-	private static int ANIM_SHOW_BOARD	= 0;
+	private const int ANIM_SHOW_BOARD	= 0;
 	
-	private static int ANIM_NEXT_LEVEL	= 1;
-	private static int ANIM_BOARD_TO_LEFT	= 2;
-	private static int ANIM_SHOW_MAIN_MENU	= 3;
-	private static int ANIM_SHOW_HUD 		= 4;
+	private const int ANIM_NEXT_LEVEL	= 1;
+	private const int ANIM_BOARD_TO_LEFT	= 2;
+	private const int ANIM_SHOW_MAIN_MENU	= 3;
+	private const int ANIM_SHOW_HUD 		= 4;
 	
 	private bool isAnim				= false;
 	private float fAngle 			= 0.0f;
@@ -74,10 +74,10 @@ public class CBoard : MonoBehaviour {
 	
 	private int iDirect;
 	
-	private static int DIRECT_RIGHT = 1;
-	private static int DIRECT_LEFT 	= 0;
-	private static int DIRECT_UP 	= 2;
-	private static int DIRECT_DOWN 	= 3;
+	private const int DIRECT_RIGHT = 1;
+	private const int DIRECT_LEFT 	= 0;
+	private const int DIRECT_UP 	= 2;
+	private const int DIRECT_DOWN 	= 3;
 	
 	private static float TILE_SIZE 	= 1.6f;
 	
@@ -108,16 +108,16 @@ public class CBoard : MonoBehaviour {
 	private int ActualTutorialTile = 0;
 	private bool isTutorialPause;
 
-    private int moveDirect = -1; // DIRECT_EMPTY
-    private int slideDirect = -1; // DIRECT_EMPTY
-    private int slideXMin = -1; // clear  
-    private int slideXMax = -1; // clear  
-    private int slideYMin = -1; // clear  
-    private int slideYMax = -1; // clear  
+    private int moveDirect = DIRECT_EMPTY;
+    private int slideDirect = DIRECT_EMPTY;
+    private int slideXMin = SLIDE_DIRECT_CLEAR;
+    private int slideXMax = SLIDE_DIRECT_CLEAR;
+    private int slideYMin = SLIDE_DIRECT_CLEAR;
+    private int slideYMax = SLIDE_DIRECT_CLEAR;
     private float FINGER_X = 2.5f; // tutorial
     private float FINGER_Y = -2.5f; // tutorial
-    private static int DIRECT_VERTICAL = 0;
-    private static int DIRECT_HORIZONTAL = 1;
+    private const int DIRECT_VERTICAL = 0;
+    private const int DIRECT_HORIZONTAL = 1;
     private static int DIRECT_EMPTY = -1;
     private static int SLIDE_DIRECT_CLEAR = -1;
 
@@ -131,19 +131,19 @@ public class CBoard : MonoBehaviour {
 	
 		iDirect = direct;
 		switch (direct) {
-		case 0:
+		case ANIM_SHOW_BOARD:
 			flag = false;
 			fAngle = 0.0f;
 			break;
-		case 1:
+		case ANIM_NEXT_LEVEL:
 			flag = false;
 			fAngle = 90.0f;
 			break;
-		case 2:
+		case ANIM_BOARD_TO_LEFT:
 			flag = false;
 			fAngle = 0.0f;
 			break;
-		case 3:
+		case ANIM_SHOW_MAIN_MENU:
 			flag = true;
 			fAngle = 90.0f;
 			break;
@@ -486,7 +486,7 @@ public class CBoard : MonoBehaviour {
 		int yy 			= obj.GetComponent<CItem>().GetLogicY();
 		int tileID 		= obj.GetComponent<CItem>().GetLogicID();
 		
-		if(tileID < 22) {
+		if(tileID < TILES_COUNT) {
 			int[] tileTab 	= pTilesLogic[tileID];
 			int w 			= tileTab[0];
 			int h 			= tileTab[1];
@@ -495,21 +495,21 @@ public class CBoard : MonoBehaviour {
 			int x			= 0;
 	
 			switch(direct) {
-				case 0:
+				case DIRECT_LEFT:
 					flag = true;
 					for(int i=0; i < h; i++) {
 						if( (tileTab[i*w + 2] != 0)
-							&& (logicTab[(xx - 1) + (yy - h + 1 + i)*iBoardW] != -1)) {
+							&& (logicTab[(xx - 1) + (yy - h + 1 + i)*iBoardW] != FREE_ITEM)) {
 							flag = false;
 							break;
 						}
 					}
 					break;
-				case 1:
+				case DIRECT_RIGHT:
 					flag = true;
 					for(int i=0; i < h; i++) {
 						if( (tileTab[(w - 1) + i*w  + 2] != 0 ) 
-							&& (logicTab[(xx + w) + (yy - h + 1 + i)*iBoardW] != -1)) {
+							&& (logicTab[(xx + w) + (yy - h + 1 + i)*iBoardW] != FREE_ITEM)) {
 							flag = false;
 							break;
 						}
@@ -531,8 +531,8 @@ public class CBoard : MonoBehaviour {
 		ay *= -1.0f;
 
 	int direct = 0;
-	moveDirect = -1;
-	if(moveDirect == -1) {
+	moveDirect = DIRECT_EMPTY;
+	if(moveDirect == DIRECT_EMPTY) {
 		if(ax > 0.0f || ay > 0.0f) {
 			if(ax >= ay) {
 				if(dx < 0.0f)
@@ -599,14 +599,14 @@ public class CBoard : MonoBehaviour {
           nextY = cy + j;
           if((nextY >= 0) && (nextY < iBoardH)) {
             if((tileTab[i + j*tile_w + 2] != 0) 
-              && (logicTab[cx + nextY*iBoardW] != -1)) {
+              && (logicTab[cx + nextY*iBoardW] != FREE_ITEM)) {
                flag = false;
                switch(direct) {
-                  case 2: //up
+                  case DIRECT_UP:
                     if(slideYMin == SLIDE_DIRECT_CLEAR) {
                     } 
                     break;
-                  case 3: //down
+                  case DIRECT_DOWN:
                     if(slideYMax == SLIDE_DIRECT_CLEAR) {
                     } 
                     break;
@@ -683,11 +683,11 @@ public class CBoard : MonoBehaviour {
           if(tileTab[i + ii*tile_w + 2] != 0) {	
               xx = cx + i;
               if((xx <= (iBoardW - 1)) && (xx >= 0)) {
-				if(logicTab[xx + cy*iBoardW] != -1) {
+				if(logicTab[xx + cy*iBoardW] != FREE_ITEM) {
 					switch(direct) {
-						case 0:
+						case DIRECT_LEFT:
 							break;
-						case 1:
+						case DIRECT_RIGHT:
 							break;
 					}
                   flag = false;
@@ -740,10 +740,10 @@ public class CBoard : MonoBehaviour {
       }
 
       switch(slideDirect) {
-        case 0: //vertical
+        case DIRECT_VERTICAL:
           MoveV(dy);
           break;
-        case 1: //horizontal
+        case DIRECT_HORIZONTAL:
           MoveH(dx);
           break;
       }
@@ -757,7 +757,7 @@ public class CBoard : MonoBehaviour {
 			if(iSelectedTile == -1) isMove = true;
 			else {
 				isMove = false;
-				moveDirect = -1;
+				moveDirect = DIRECT_EMPTY;
 				}
 			if(Input.GetMouseButtonUp(0)) {
 				isMove = false;
@@ -768,7 +768,7 @@ public class CBoard : MonoBehaviour {
 			if(iSelectedTile == -1) isMove = true;
 			else {
 				isMove = false;
-				moveDirect = -1;
+				moveDirect = DIRECT_EMPTY;
 				}
 		 }
 	 }
@@ -817,10 +817,10 @@ public class CBoard : MonoBehaviour {
 	int xx = obj.GetComponent<CItem>().GetLogicX();
 	int yy = obj.GetComponent<CItem>().GetLogicY();
     switch(slideDirect) {
-        case 0: //vertical
+        case DIRECT_VERTICAL:
           obj.GetComponent<CItem>().DropY();
           break;
-        case 1: //horizontal
+        case DIRECT_HORIZONTAL:
           obj.GetComponent<CItem>().DropX();
           break;
      }
@@ -846,14 +846,14 @@ public class CBoard : MonoBehaviour {
   private void Anim() {
     
     switch(iDirect) {
-        case 0:
+        case ANIM_SHOW_BOARD:
             fAngle += fSpeed*Time.deltaTime;
             if(fAngle >= 90) {
                 fAngle = 90.0f;
                 isAnim = false;
             }
             break;
-        case 1:
+        case ANIM_NEXT_LEVEL:
             fAngle -= fSpeed*Time.deltaTime;
             if(fAngle <= 0) {
                 fAngle = 0.0f;
@@ -861,7 +861,7 @@ public class CBoard : MonoBehaviour {
                 NextLevel();
             }
             break;
-         case 2:
+         case ANIM_BOARD_TO_LEFT:
             fAngle += fSpeed*Time.deltaTime;
             if(fAngle >= 90) {
                 fAngle = 90.0f;
@@ -869,7 +869,7 @@ public class CBoard : MonoBehaviour {
 
             }
             break;
-         case 3:
+         case ANIM_SHOW_MAIN_MENU:
             fAngle -= fSpeed*Time.deltaTime;
             if(fAngle <= 0) {
                 fAngle = 0.0f;
@@ -878,7 +878,7 @@ public class CBoard : MonoBehaviour {
                 ShowMainMenu();
             }
             break;
-         case 4:
+         case ANIM_SHOW_HUD:
             fAngle += fSpeed*Time.deltaTime;
             if(fAngle >= 90) {
                 fAngle = 90.0f;
@@ -887,13 +887,13 @@ public class CBoard : MonoBehaviour {
             break;
     }
     
-    float a = (float)Math.Sin((double)DegToRad(fAngle));
+    float a = (float)Math.Sin(DegToRad(fAngle));
     Vector3 pos = gameObject.transform.localPosition;
     pos.x = (fPatternStartX - fPatternStartX*a);
     pPatternParent.transform.localPosition = pos;
     pTilesParent.transform.localPosition = pos;
 
-    if(iDirect >= 2) {
+    if(iDirect >= ANIM_BOARD_TO_LEFT) {
         pos = pHud.transform.localPosition;
         pos.y = (fHudY - fHudY*a);
         pHud.transform.localPosition = pos;
@@ -1037,25 +1037,25 @@ public class CBoard : MonoBehaviour {
   private void AddTile(int tid, int sid, Vector3 tilePos, int lx, int ly, int type) {
   	bool flag = false;
 	switch(sid) {
-		case 18:
+		case BOX_OF_ICE:
 			iceID = tid;
 			break;
-		case 19:
+		case BURNER_1:
 			exitX = lx + 1;
 			exitY = ly;
 			flag = true;
 			break;
-		case 20:
+		case BURNER_2:
 			exitX = lx - 1;
 			exitY = ly;
 			flag = true;
 			break;
-		case 21:
+		case BURNER_3:
 			exitX = lx;
 			exitY = ly - 1;
 			flag = true;
 			break;
-		case 22:
+		case BURNER_4:
 			exitX = lx;
 			exitY = ly + 1;
 			flag = true;
@@ -1064,7 +1064,7 @@ public class CBoard : MonoBehaviour {
 	
 	if(flag) {
 		GameObject tile = (GameObject)Instantiate(RingPrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
-		tile.GetComponent<CRing>().Init(sid - 19, tilePos);
+		tile.GetComponent<CRing>().Init(sid - BURNER_1, tilePos);
 		tile.transform.parent = pTilesParent.transform;
 		
 		pTiles.Add(tile);
@@ -1142,11 +1142,11 @@ public class CBoard : MonoBehaviour {
     }
   }
   
-  private static int BOX_OF_ICE = 18;
-  private static int BURNER_1 	= 19;
-  private static int BURNER_2 	= 20;
-  private static int BURNER_3 	= 21;
-  private static int BURNER_4 	= 22;
+  private const int BOX_OF_ICE = 18;
+  private const int BURNER_1 	= 19;
+  private const int BURNER_2 	= 20;
+  private const int BURNER_3 	= 21;
+  private const int BURNER_4 	= 22;
   
   private void SetPattern() {
     float left = 2048.0f;
