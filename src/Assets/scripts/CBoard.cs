@@ -247,8 +247,8 @@ public class CBoard : MonoBehaviour {
 		CItem tileItem 		= tutObj.GetComponent<CItem>();
 		int x 				= tileItem.GetLogicX();
 		int y 				= tileItem.GetLogicY();
-		float offx			= FINGER_X; //2.5f;
-		float offy			= FINGER_Y; //-2.5f;
+		float offx			= FINGER_X;
+		float offy			= FINGER_Y;
 		float x_offset 		= 0.0f;
 		float y_offset 		= -0.5f;
 		int direct 			= 0;
@@ -429,8 +429,8 @@ public class CBoard : MonoBehaviour {
 		tutorial.SetArrow(pos, FINGER_DOWN);		
 
 		pos = tutObj.transform.localPosition;
-		pos.x += FINGER_X; //2.5f;
-		pos.y += FINGER_Y; //-2.5f;
+		pos.x += FINGER_X;
+		pos.y += FINGER_Y;
 		tutorial.SetFinger(pos, FINGER_DOWN);
 	}
 	
@@ -465,8 +465,6 @@ public class CBoard : MonoBehaviour {
 		pTilesParent.transform.localPosition = pos;
 		pHud.SetActive(true);
 		
-		GameObject hud = GameObject.FindGameObjectWithTag("Hud");
-
 		SetAnim(ANIM_SHOW_HUD);
 		SetPause(false);
 		
@@ -491,8 +489,6 @@ public class CBoard : MonoBehaviour {
 			int w 			= tileTab[0];
 			int h 			= tileTab[1];
 
-			int ii			= 0;
-			int x			= 0;
 	
 			switch(direct) {
 				case DIRECT_LEFT:
@@ -522,7 +518,6 @@ public class CBoard : MonoBehaviour {
 	}
 	
   private void CheckDirect(int tileID, float dx, float dy) {
-	GameObject obj = pTiles[tileID];
 	float ax = dx;
 	float ay = dy;
 	if(dx < 0.0f)
@@ -559,18 +554,12 @@ public class CBoard : MonoBehaviour {
   private void MoveV(float dy) {
     GameObject obj = pTiles[iSelectedTile];
 	CItem item = obj.GetComponent<CItem>();
-    Vector3 selectPos = item.GetSelectPosition();
-    Vector3 pos = obj.transform.localPosition;
-    Vector3 size = item.GetSize();
         
 	int x = item.GetLogicX();
 	int y = item.GetLogicY();
     int direct = DIRECT_DOWN;
     int i;
     bool flag = true;
-    int yy = 0;
-    int index = 0;
-    int currY = 0;
 
 	int tileID 		= item.GetLogicID();
 	int[] tileTab 	= pTilesLogic[tileID];
@@ -585,8 +574,6 @@ public class CBoard : MonoBehaviour {
     if(dy < 0.0f)
 		cy += 1;
 
-	int ii = 0;
-    bool setIgnore = true;
     int nextY = 0;
     if(dy >= 0)
 		direct = DIRECT_UP;
@@ -620,7 +607,6 @@ public class CBoard : MonoBehaviour {
           }
         }//for j
       }
-      ii++;
       cx++;
     }
 
@@ -643,9 +629,6 @@ public class CBoard : MonoBehaviour {
   private void MoveH(float dx) {
     GameObject obj = pTiles[iSelectedTile];
 	CItem item = obj.GetComponent<CItem>();
-    Vector3 selectPos = item.GetSelectPosition();
-    Vector3 pos = obj.transform.localPosition;
-    Vector3 size = item.GetSize();
         
 	int x = item.GetLogicX();
 	int y = item.GetLogicY();
@@ -668,8 +651,6 @@ public class CBoard : MonoBehaviour {
     bool flag = true;
     int i;
     int xx = 0;
-    int index = 0;
-    int currY = 0;
     int direct = DIRECT_LEFT;
 
     if(dx >= 0)
@@ -1063,14 +1044,14 @@ public class CBoard : MonoBehaviour {
 	}
 	
 	if(flag) {
-		GameObject tile = (GameObject)Instantiate(RingPrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
+		GameObject tile = Instantiate(RingPrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
 		tile.GetComponent<CRing>().Init(sid - BURNER_1, tilePos);
 		tile.transform.parent = pTilesParent.transform;
 		
 		pTiles.Add(tile);
 	}
   	else {
-	    GameObject tile = (GameObject)Instantiate(pTilePrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
+	    GameObject tile = Instantiate(pTilePrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
 		tile.GetComponent<CItem>().Init(tid, sid, tilePos, lx, ly, type);
 		tile.transform.parent = pTilesParent.transform;
 			
@@ -1196,7 +1177,7 @@ public class CBoard : MonoBehaviour {
       xx = xmlObj.x*0.01f - fBoardCenterX;
       yy = fBoardCenterY - xmlObj.y*0.01f;
       
-      int gid = (int)(xmlObj.gid - 37);
+      int gid = xmlObj.gid - 37;
       if((gid >= 0) && (gid < 6))  {
         lx = (int)((xmlObj.x - left)/iTileW);
         ly = (int)((xmlObj.y - top)/iTileH);
@@ -1204,17 +1185,17 @@ public class CBoard : MonoBehaviour {
       
         Vector2 pos = new Vector2(xx, yy);
         
-        GameObject tile = (GameObject)Instantiate(pPatternPrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
+        GameObject tile = Instantiate(pPatternPrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
         tile.GetComponent<CPatternItem>().Init(gid, pos);
         tile.transform.parent = pPatternParent.transform;
         pPatterns.Add(tile);
       }
       else if(gid < 0) {
-      	int frameGID = (int)(xmlObj.gid - 24);
+      	int frameGID = xmlObj.gid - 24;
       	if((frameGID >= 0) && (frameGID < 13))  {
 			Vector2 pos = new Vector2(xx, yy);
         
-			GameObject tile = (GameObject)Instantiate(pFramePrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
+			GameObject tile = Instantiate(pFramePrefab, new Vector3(0.0f,0.0f,0.0f), Quaternion.identity) as GameObject;
 			tile.GetComponent<CFrameItem>().Init(frameGID, pos);
 			tile.transform.parent = pPatternParent.transform;
 			pFrames.Add(tile);
@@ -1253,7 +1234,7 @@ public class CBoard : MonoBehaviour {
   private void LoadLogicTab() {
     for(int i=0; i<TILES_COUNT; i++) {
       int ii = i + 1;
-      String str = "Masks/klocek" + ii + "";
+      String str = "Masks/klocek" + ii;
       TextAsset txt = (TextAsset)Resources.Load(str, typeof(TextAsset));
       String[] splitStr = txt.text.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
          
