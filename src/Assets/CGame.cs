@@ -10,9 +10,9 @@ public class CGame : MonoBehaviour
 	/// <summary>
 	///  Game state enumerator
 	/// </summary>	
-	static int STATE_MAIN_MENU 		= 0;
-	static int STATE_MENU_LEVEL		= 1;
-	static int STATE_IN_GAME		= 2;
+	const int STATE_MAIN_MENU 		= 0;
+	const int STATE_MENU_LEVEL		= 1;
+	const int STATE_IN_GAME		= 2;
 
 
 	public Camera cam;
@@ -46,7 +46,7 @@ public class CGame : MonoBehaviour
 	private string levelName 	 		= "/fstmstl.dat";
 	int LEVEL_DATA_SIZE 				= 100;
 	public int MAX_LEVELS 				= 100;
-	int AddCount 						= 5;
+	int iAdsCount 						= 5;
 	private static int SETTINGS_DATA_SIZE = 10;
 
 	/// <summary>
@@ -156,10 +156,9 @@ public class CGame : MonoBehaviour
 
 
 		//set MSX button
-		GameObject x = GameObject.FindGameObjectWithTag("MainMenu" );
-		x.GetComponent<CMenu>().SetMsxButton(); 
+		GameObject mainMenu = GameObject.FindGameObjectWithTag("MainMenu" );
+		mainMenu.GetComponent<CMenu>().SetMsxButton(); 
 
-		GameObject b = GameObject.FindGameObjectWithTag("Board");
 		SetState( CGame.STATE_MAIN_MENU );
 	}
 
@@ -302,11 +301,11 @@ public class CGame : MonoBehaviour
 	/// </summary>
 	public void ShowAds()
 	{
-		AddCount--;
+		iAdsCount--;
 
-		if( AddCount <=0 )
+		if( iAdsCount <=0 )
 		{
-			AddCount = 5;
+			iAdsCount = 5;
 			pMainMenu.GetComponent<CMenu>().ShowAds();
 		}
 	}
@@ -389,10 +388,10 @@ public class CGame : MonoBehaviour
 				switch( iState )
 				{
 					// MAIN_MENU. Leave the game?
-					case 0: Debug.Log("quit");Application.Quit(); break;
+					case STATE_MAIN_MENU: Debug.Log("quit");Application.Quit(); break;
 
 					// LEVEL_MENU, go back to main menu
-					case 1:
+					case STATE_MENU_LEVEL:
 						Debug.Log("level in game");
 						GameObject l = GameObject.FindGameObjectWithTag("LevelMenu");
 						l.GetComponent<CLevelMenu>().BackToMain();
@@ -400,7 +399,7 @@ public class CGame : MonoBehaviour
 						break;
 					 
 					// IN_GAME go back to level menu
-					case 2: 
+					case STATE_IN_GAME: 
 						SetState( STATE_MENU_LEVEL );
 						Debug.Log("menu in game"); 
 						pInGame.GetComponent<CInGame>().BackToMainAndroid(); break;
@@ -448,8 +447,7 @@ public class CGame : MonoBehaviour
 	/// <param name="levelID">Level I.</param>
 	public int GetMoves( int levelID )
 	{
-		int m = -1;
-		m = pLevelData[ levelID + 3 ];
+		int m = pLevelData[ levelID + 3 ];
 		if( m == 0xff ) m = -1;
 		
 		return m; 
@@ -565,8 +563,8 @@ public class CGame : MonoBehaviour
 				pLevelData[ i ] =levelData[ i ];
 			}
 			
-			int lo = (int)pLevelData[ 0 ];
-			int hi = (int)pLevelData[ 1 ];
+			int lo = pLevelData[ 0 ];
+			int hi = pLevelData[ 1 ];
 			
 			iActualLevelID =lo + hi * 256;
 			
@@ -587,8 +585,8 @@ public class CGame : MonoBehaviour
 		pLevelData[ 0 ] = (byte)lo;
 		pLevelData[ 1 ] = (byte)hi;
 		
-		pLevelData[ 2 ] = (byte)0x00;
-		pLevelData[ 3 ] = (byte)0x00;
+		pLevelData[ 2 ] = 0;
+		pLevelData[ 3 ] = 0;
 		
 		System.IO.File.WriteAllBytes( GetLevelPath(), pLevelData );
 	}
@@ -624,7 +622,7 @@ public class CGame : MonoBehaviour
 			settingsData = System.IO.File.ReadAllBytes(GetSettingsPath());
 
 			//load sound
-			if( settingsData[ SETTINGS_SOUND_SWITCH ] == (byte)1 ) 
+			if( settingsData[ SETTINGS_SOUND_SWITCH ] == 1 ) 
 			{
 				isSound = true;
 			}
@@ -634,7 +632,7 @@ public class CGame : MonoBehaviour
 			}
 
 			//load is already rating 
-			if( settingsData[ SETTINGS_RATE ] == (byte)1 ) 
+			if( settingsData[ SETTINGS_RATE ] == 1 ) 
 			{
 				isRating = true;
 			}
@@ -649,11 +647,11 @@ public class CGame : MonoBehaviour
 	public void SaveSettings()
 	{
 		
-		if( isSound ) settingsData [ SETTINGS_SOUND_SWITCH ] = (byte)1; 
-		else settingsData [ SETTINGS_SOUND_SWITCH ] = (byte)0; 
+		if( isSound ) settingsData [ SETTINGS_SOUND_SWITCH ] = 1; 
+		else settingsData [ SETTINGS_SOUND_SWITCH ] = 0; 
 
-		if( isRating ) settingsData [ SETTINGS_RATE ] = (byte)1; 
-		else settingsData [ SETTINGS_RATE ] = (byte)0; 
+		if( isRating ) settingsData [ SETTINGS_RATE ] = 1; 
+		else settingsData [ SETTINGS_RATE ] = 0; 
 		
 		System.IO.File.WriteAllBytes( GetSettingsPath(), settingsData );
 	}
