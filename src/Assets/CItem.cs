@@ -110,7 +110,7 @@ public class CItem : MonoBehaviour
 	/// Gets the type of the block.
 	/// </summary>
 	/// <returns>The type.</returns>
-	public int GetType()
+	public int GetBlockType()
 	{
 		return type;
 	}

@@ -44,9 +44,9 @@ public class CLevelIcon : MonoBehaviour
 	private int iLevelID	= 1;
 	
 	/// <summary>
-	/// The ICO n_ SELECTED.
+	/// The selected state.
 	/// </summary>
-	private static int ICON_SELECTED			= 5;
+	private const int ICON_SELECTED			= 5;
 	
 	/// <summary>
 	/// fast sfx
@@ -120,7 +120,7 @@ public class CLevelIcon : MonoBehaviour
 			Background.gameObject.GetComponent<SpriteRenderer>().sprite = pSprites[ 1 ]; break;
 			
 		    //selected state
-		    case 5:
+		    case ICON_SELECTED:
 			//pixmap for selection - different role then other lock mode state
 			Background.gameObject.GetComponent<SpriteRenderer>().sprite = pSprites[ 2 ];
 			break;

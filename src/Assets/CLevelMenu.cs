@@ -97,10 +97,10 @@ public class CLevelMenu : MonoBehaviour {
 	private void MoveLeft()
 	{
 		GameObject go = GameObject.FindGameObjectWithTag("Game");
-		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
+		int maxLevels = go.GetComponent<CGame>().GetMaxLevel();
 
 		iPage--;
-		int maxPage = (maxLevles - 1) / 12;
+		int maxPage = (maxLevels - 1) / 12;
 		if(iPage < 0) iPage = maxPage;
 		
 		SetLevelIcons();
@@ -110,9 +110,9 @@ public class CLevelMenu : MonoBehaviour {
 	{
 		iPage++;
 		GameObject go = GameObject.FindGameObjectWithTag("Game");
-		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
+		int maxLevels = go.GetComponent<CGame>().GetMaxLevel();
 
-		int maxPage = (maxLevles - 1) / 12;
+		int maxPage = (maxLevels - 1) / 12;
 		if(iPage > maxPage) iPage = 0;
 		
 		SetLevelIcons();
@@ -226,22 +226,22 @@ public class CLevelMenu : MonoBehaviour {
 	public void SetIconState()
 	{
 		GameObject go = GameObject.FindGameObjectWithTag("Game");
-		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
+		int maxLevels = go.GetComponent<CGame>().GetMaxLevel();
 		
 		int startIcon = iPage * 12;
 
-		int i1 = 0;
+		int levelID = 0;
 		int moves = 0;
 		int stars = 0;
 		for(int i=0;i<pLevelIcons.Length;i++)
 		{
-			i1 = i + startIcon + 1;
-			if(i1 <= maxLevles)
+			levelID = i + startIcon + 1;
+			if(levelID <= maxLevels)
 			{
 				pLevelIcons[i].SetActive(true);
-				moves = go.GetComponent<CGame>().GetMoves(i1);
+				moves = go.GetComponent<CGame>().GetMoves(levelID);
 				stars = moves;
-				pLevelIcons[i].GetComponent<CLevelIcon>().Init(i1, moves, stars, cam);
+				pLevelIcons[i].GetComponent<CLevelIcon>().Init(levelID, moves, stars, cam);
 			}
 			else
 			{
@@ -262,28 +262,28 @@ public class CLevelMenu : MonoBehaviour {
 	private void SetLevelIcons()
 	{
 		GameObject go = GameObject.FindGameObjectWithTag("Game");
-		int maxLevles = go.GetComponent<CGame>().GetMaxLevel();
+		int maxLevels = go.GetComponent<CGame>().GetMaxLevel();
 		
 		int startIcon = iPage * 12;
 
-		int i1 = 0;
+		int levelID = 0;
 		int moves = 0;
 		int stars = 0;
 		for(int i=0;i<pLevelIcons.Length;i++)
 		{
-			i1 = i + startIcon + 1;
-			if(i1 <= maxLevles)
+			levelID = i + startIcon + 1;
+			if(levelID <= maxLevels)
 			{
 				pLevelIcons[i].SetActive(true);
-				moves = go.GetComponent<CGame>().GetMoves(i1);
+				moves = go.GetComponent<CGame>().GetMoves(levelID);
 				stars = moves;
-				if(i1 == 1 && stars == -1)
+				if(levelID == 1 && stars == -1)
 				{
 					Debug.Log("level 0 = " + stars);
 					stars = 0;
 				}
 				
-				pLevelIcons[i].GetComponent<CLevelIcon>().Init(i1, moves, stars, cam);
+				pLevelIcons[i].GetComponent<CLevelIcon>().Init(levelID, moves, stars, cam);
 			}
 			else
 			{

@@ -20,7 +20,7 @@ public class CMenu : MonoBehaviour {
 	private int iDirect = -1;
 	private int iActualCMD = -1;
 	public bool isAds = true;
-	private float fAngleSteep = 10.0f;
+	private float fAngleStep = 10.0f;
 	
 	
 	public GameObject mg;
@@ -143,7 +143,7 @@ public class CMenu : MonoBehaviour {
 			isAnim = false;
 			for(int i=0;i<pMenuItem.Length;i++)
 			{
-				float ang = fAngle - i * fAngleSteep;
+				float ang = fAngle - i * fAngleStep;
 				if(ang >= 0.0f && ang <= 90.0f) 
 				{
 					isAnim = true;
@@ -182,7 +182,7 @@ public class CMenu : MonoBehaviour {
 			isAnim = false;
 			for(int i=0;i<pMenuItem.Length;i++)
 			{
-				float ang = fAngle + (pMenuItem.Length - i - 1) * fAngleSteep;
+				float ang = fAngle + (pMenuItem.Length - i - 1) * fAngleStep;
 				if(ang >= 0.0f && ang <= 90.0f) 
 				{
 					isAnim = true;

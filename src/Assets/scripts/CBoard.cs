@@ -770,7 +770,7 @@ public class CBoard : MonoBehaviour {
           else { 
             dx = screenPos.x - touchPos.x;
             dy = screenPos.y - touchPos.y;
-            int type = obj.GetComponent<CItem>().GetType();
+            int type = obj.GetComponent<CItem>().GetBlockType();
             if(type < 2) { //not mark as hard or free tile
 				MoveSelectedTile(dx, dy);
 			}
