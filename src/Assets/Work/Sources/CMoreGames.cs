@@ -102,17 +102,16 @@ public class CMoreGames : MonoBehaviour
         
                 if (a < 0.58f) {
                     n = 11.36f;
-                    y = 0.0f + fItemsY;
+                    y = fItemsY;
                 } else if (a < 0.68f) {
                     n = 9.6f;
-                    y = 0.0f + fItemsY;
+                    y = fItemsY;
                 } else {
                     n = 10.24f;
-                    y = 0.0f + fItemsY;
+                    y = fItemsY;
                 }
 
-                float iy = 20.7f * 2f - n * 2 + y;
-                float ymax = iy;
+                float ymax = 20.7f * 2f - n * 2 + y;
 
 
 
