@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// RuleTests - the rules that the jobs rest on: slides, drops, moves, pages, the rate prompt and the maps.
+/// RuleTests - the rules that play rests on: slides, drops, moves, pages, the rate prompt and the maps.
 /// </summary>
 public class RuleTests : Game
 {

@@ -4,9 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// JobTests - one test a job of the game, driven by input from the start.
+/// PlayTests - one test for each thing the game does, driven by input from the start.
 /// </summary>
-public class JobTests : Game
+public class PlayTests : Game
 {
 	[Fact]
 	public void StartShowsMainMenuAfterSplash()
