@@ -86,7 +86,7 @@ public class Game : IDisposable
 		return number;
 	}
 
-	protected static CGame Main()
+	protected static CGame GameScript()
 	{
 		return GameObject.FindGameObjectWithTag( "Game" ).GetComponent<CGame>();
 	}

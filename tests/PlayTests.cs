@@ -218,9 +218,9 @@ public class PlayTests : Game
 		Program.Wait( 2.5f );
 		Scene.Build( pData );
 		Program.Wait( 3.0f );
-		Assert.Equal( 2, Main().GetActualLevelID() );
-		Assert.Equal( 7, Main().GetMoves( 1 ) );
-		Assert.Equal( -1, Main().GetMoves( 2 ) );
+		Assert.Equal( 2, GameScript().GetActualLevelID() );
+		Assert.Equal( 7, GameScript().GetMoves( 1 ) );
+		Assert.Equal( -1, GameScript().GetMoves( 2 ) );
 	}
 
 	[Fact]

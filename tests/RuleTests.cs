@@ -84,13 +84,13 @@ public class RuleTests : Game
 	{
 		PlayLevel( 1 );
 		WinLevel1( true );
-		Assert.Equal( 9, Main().GetMoves( 1 ) );
+		Assert.Equal( 9, GameScript().GetMoves( 1 ) );
 		OpenIcon( 1 );
 		WinLevel1( false );
-		Assert.Equal( 7, Main().GetMoves( 1 ) );
+		Assert.Equal( 7, GameScript().GetMoves( 1 ) );
 		OpenIcon( 1 );
 		WinLevel1( true );
-		Assert.Equal( 7, Main().GetMoves( 1 ) );
+		Assert.Equal( 7, GameScript().GetMoves( 1 ) );
 	}
 
 	[Fact]
