@@ -489,7 +489,6 @@ public class CBoard : MonoBehaviour {
 			int w 			= tileTab[0];
 			int h 			= tileTab[1];
 
-	
 			switch(direct) {
 				case DIRECT_LEFT:
 					flag = true;
